@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -43,7 +44,7 @@ namespace UnityEngine
             {
                 for (var _type = _pair.Key.GetType(); _type != typeof(Component); _type = _type.BaseType)
                 {
-                    foreach (var _field in _type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly).Where(field => !field.IsDefined(typeof(NonSerializedAttribute), false)))
+                    foreach (var _field in _type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(field => !field.IsDefined(typeof(NonSerializedAttribute), false)))
                     {
                         _field.SetValue(_pair.Value, Remap(_field.GetValue(_pair.Key), _copies));
                     }
