@@ -55,7 +55,8 @@ public static class Program
         }
         else if (_command == "wait")
         {
-            for (double _waited = FrameTime; _waited < double.Parse(_argument, CultureInfo.InvariantCulture); _waited += FrameTime)
+            double _seconds = double.Parse(_argument, CultureInfo.InvariantCulture);
+            for (double _waited = FrameTime; _waited < _seconds; _waited += FrameTime)
             {
                 Player.Frame(FrameTime);
             }
