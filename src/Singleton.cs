@@ -7,7 +7,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     private static object _lock = new object();
 
     /// <summary>
-    /// Set when any instance is destroyed. After that Instance returns null, so nothing new is
+    /// Set when the application quits. After that Instance returns null, so nothing new is
     /// created during shutdown.
     /// </summary>
     private static bool applicationIsQuitting = false;
@@ -50,6 +50,14 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     }
 
     public void OnDestroy()
+    {
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+    }
+
+    private void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using ArabicSupport;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -184,6 +185,19 @@ public class JobTests
         var _shown = Run(FirstRun, "click Canvas/GamePanel/Settings/PrivacyPolicyButton", "show");
 
         Assert.Contains("Application.OpenURL https://privacy-policy.example/document", _shown[0]);
+    }
+
+    [Fact]
+    public void SingletonIsTheSceneInstanceAfterEachSceneChange()
+    {
+        SceneManager.sceneBuilders["Next"] = () => { };
+        SceneManager.LoadScene("Next");
+        var _first = Open();
+        Assert.Same(_first, Singleton<LoadGameData>.Instance);
+
+        SceneManager.LoadScene("Next");
+        var _next = Open();
+        Assert.Same(_next, Singleton<LoadGameData>.Instance);
     }
 
     [Fact]
