@@ -46,7 +46,7 @@ public class LoadGameData : Singleton<LoadGameData>
         catch (Exception e)
         {
             Debug.Log("Character doesnot exist in our library!!!" + code);
-            return (code.ToString());
+            return (code);
         }
         
     }
@@ -60,7 +60,7 @@ public class LoadGameData : Singleton<LoadGameData>
         try
         {
             CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
-            string code = data.dataArray.ToList().Find(x => string.Equals(x.Data, ch.ToString(), StringComparison.Ordinal)).Code;
+            string code = data.dataArray.ToList().Find(x => string.Equals(x.Data, ch, StringComparison.Ordinal)).Code;
             return (code.Length == 1 ? "0" + code : code);
         }
         catch (Exception e)
