@@ -135,7 +135,6 @@ public class LoadGameData : Singleton<LoadGameData>
         }
         else
         {
-            creds = new LoginDetail();
             creds = service.GetRecord<LoginDetail>().ToList()[0];
         }
 
