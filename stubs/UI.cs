@@ -64,9 +64,12 @@ namespace UnityEngine.UI
             set
             {
                 _isOn = value;
-                foreach (var _other in value && group != null ? group.toggles.Where(toggle => toggle != this) : Enumerable.Empty<Toggle>())
+                if (value && group != null)
                 {
-                    _other._isOn = false;
+                    foreach (var _other in group.toggles.Where(toggle => toggle != this))
+                    {
+                        _other._isOn = false;
+                    }
                 }
             }
         }
