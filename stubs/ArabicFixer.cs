@@ -36,7 +36,7 @@ namespace ArabicSupport
             for (int i = 0; i < text.Length; i++)
             {
                 char _letter = text[i];
-                bool _joinsBefore = i > 0 && Type(text[i - 1]) == 'D' && Type(_letter) != 'U' && Type(_letter) != ' ';
+                bool _joinsBefore = i > 0 && Type(text[i - 1]) == 'D' && "RD".Contains(Type(_letter));
                 if (_letter == '\u0644' && i + 1 < text.Length && Alefs.Contains(text[i + 1]))
                 {
                     _shaped.Append((char)(0xFEF5 + 2 * Alefs.IndexOf(text[++i]) + (_joinsBefore ? 1 : 0)));
